@@ -1,0 +1,12 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// Values for user gender in ad requests.
+    /// </summary>
+    public enum Gender
+    {
+        Unknown,
+        Male,
+        Female,
+    }
+}
