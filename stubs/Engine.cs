@@ -293,6 +293,9 @@ namespace UnityEngine.SceneManagement
 			Time.time += deltaTime;
 			runningCoroutine[] waiting = coroutines.ToArray ();
 			Component[] parts = objects.Where (o => o.activeInHierarchy).SelectMany (o => o.components).ToArray ();
+			// Physics first, then the scripts, then the coroutines, as in Unity
+			foreach (Rigidbody2D body in parts.OfType<Rigidbody2D> ())
+				body.step (deltaTime);
 			foreach (MonoBehaviour script in parts.OfType<MonoBehaviour> ().Where (script => !script.started))
 			{
 				script.started = true;
@@ -301,8 +304,6 @@ namespace UnityEngine.SceneManagement
 			foreach (MonoBehaviour script in parts.OfType<MonoBehaviour> ())
 				if (!script.destroyed)
 					script.call ("Update", null);
-			foreach (Rigidbody2D body in parts.OfType<Rigidbody2D> ())
-				body.step (deltaTime);
 			foreach (runningCoroutine waited in waiting)
 				if (waited.owner.destroyed || Time.time >= waited.resumeAt && !waited.step ())
 					coroutines.Remove (waited);
