@@ -66,7 +66,7 @@ namespace UnityEngine
 	{
 		public string tag = "Untagged";
 		public bool activeSelf = true;
-		public readonly List<Component> components = new List<Component> ();
+		internal readonly List<Component> components = new List<Component> ();
 
 		public GameObject (string name)
 		{
@@ -122,7 +122,7 @@ namespace UnityEngine
 	{
 		public GameObject gameObject;
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public string tag { get { return gameObject.tag; } }
 		public T GetComponent<T> () { return gameObject.GetComponent<T> (); }
 
 		internal void call (string method, object value)

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
+using DigitalRuby.AdvancedPolygonCollider;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -52,9 +54,9 @@ public class jobTests
 	public void splashTurnsTransparentAndLoadsGameAtOnceWhenOff ()
 	{
 		vars.splashActive = false;
-		System.Action build = UnityEngine.SceneManagement.SceneManager.builders ["splash"];
+		System.Action build = SceneManager.builders ["splash"];
 		Image image = null;
-		UnityEngine.SceneManagement.SceneManager.builders ["splash"] = () => { build (); image = find ("splashImage").GetComponent<Image> (); };
+		SceneManager.builders ["splash"] = () => { build (); image = find ("splashImage").GetComponent<Image> (); };
 		run ("wait 0");
 		Assert.Equal (0, image.color.a);
 		Assert.NotNull (find ("bikeBody"));
@@ -215,8 +217,9 @@ public class jobTests
 		}
 		for (int i = 1; i < pieces.Count; i++)
 			Assert.Equal (pieces [i - 1].transform.position.x + groundXPosition (pieces [i - 1]), pieces [i].transform.position.x, 3);
-		Transform ground = pieces [5].transform.GetChild (0);
-		Assert.EndsWith ("Passive", (ground.tag == "ground4" ? ground.GetChild (0) : ground).GetComponent<SpriteRenderer> ().sprite.name);
+		Transform ground = pieces [5].transform.GetChild (0), part = ground.tag == "ground4" ? ground.GetChild (0) : ground;
+		Assert.EndsWith ("Passive", part.GetComponent<SpriteRenderer> ().sprite.name);
+		Assert.NotNull (part.GetComponent<AdvancedPolygonCollider> ());
 	}
 
 	[Fact]
@@ -225,10 +228,10 @@ public class jobTests
 		vars.grounds = new [] { vars.grounds [3] };
 		run ("wait 2");
 		Transform ground = GameObject.FindGameObjectWithTag ("spawnGrounds").transform.GetChild (0);
-		Assert.Null (ground.GetComponent<DigitalRuby.AdvancedPolygonCollider.AdvancedPolygonCollider> ());
+		Assert.Null (ground.GetComponent<AdvancedPolygonCollider> ());
 		foreach (Transform part in ground)
 		{
-			Assert.NotNull (part.GetComponent<DigitalRuby.AdvancedPolygonCollider.AdvancedPolygonCollider> ());
+			Assert.NotNull (part.GetComponent<AdvancedPolygonCollider> ());
 			Assert.Equal ("ground4Passive", part.GetComponent<SpriteRenderer> ().sprite.name);
 		}
 	}
