@@ -10,7 +10,7 @@ using UnityEngine.UI;
 
 public static class gameHost
 {
-	public const float frame = 1 / 60f;
+	const float frame = 1 / 60f;
 	static int heard; // Sounds printed so far
 
 	static void Main ()

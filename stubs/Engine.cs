@@ -145,9 +145,9 @@ namespace UnityEngine
 		// Runs at once up to the first yield, as Unity does
 		public void StartCoroutine (IEnumerator routine)
 		{
-			runningCoroutine started = new runningCoroutine { owner = this, routine = routine };
-			if (started.step ())
-				SceneManager.coroutines.Add (started);
+			runningCoroutine running = new runningCoroutine { owner = this, routine = routine };
+			if (running.step ())
+				SceneManager.coroutines.Add (running);
 		}
 	}
 
