@@ -92,12 +92,12 @@ public class bikeController : MonoBehaviour
 				}
 				else if (backWheelColl.coll == null && frontWheelColl.coll == null) // If wheels are not on the ground normalize the bike
 				{
-					// Airborne throttle counts flip progress: each tick of at least 0.01 s adds 6
-					// degrees to currentRotPos, which is turned into stars on the next landing.
+					// Airborne throttle counts flip progress: each tick of at least 0.01 s adds the degrees
+					// spun in it at 300 a second to currentRotPos, turned into stars on the next landing.
 					bikeTimer += Time.deltaTime;
 					if (bikeTimer >= 0.01f)
 					{
-						currentRotPos += 6f;
+						currentRotPos += 300f * bikeTimer;
 						bikeTimer = 0.0f;
 					}
 					// Forcing angular velocity every frame makes the airborne spin rate fixed
@@ -124,7 +124,7 @@ public class bikeController : MonoBehaviour
 					bikeTimer += Time.deltaTime;
 					if (bikeTimer >= 0.01f)
 					{
-						currentRotPos += 6f;
+						currentRotPos += 300f * bikeTimer;
 						bikeTimer = 0.0f;
 					}
 					// Airborne braking also adds to currentRotPos, so braking flips earn stars the

@@ -83,7 +83,7 @@ public class jobTests
 		Assert.Equal (RigidbodyConstraints2D.None, body.constraints);
 		Assert.Null (find ("gameHints"));
 		run ("wait 0.1");
-		Assert.Equal (42f, bike.currentRotPos);
+		Assert.Equal (35f, bike.currentRotPos, 3); // 7 frames of 1/60 s at 300 degrees a second
 		Assert.Equal (300, body.angularVelocity);
 		run ("brake up", "accelerate down", "hit backWheel ground", "wait 1.2");
 		AudioSource motor = bike.motorSpeaker;
@@ -119,7 +119,7 @@ public class jobTests
 	public void flipEarnsStarsAtTheLanding ()
 	{
 		PlayerPrefs.SetInt ("totalStars", 3);
-		run ("wait 2", "accelerate down", "wait 0.5", "hit backWheel ground", "hit frontWheel ground");
+		run ("wait 2", "accelerate down", "wait 0.7", "hit backWheel ground", "hit frontWheel ground");
 		Assert.Equal ("4", text ("totalStars"));
 		Assert.Equal (new [] { "score", "coin" }, sounds);
 		GameObject star = find ("starAnimation");
@@ -181,7 +181,7 @@ public class jobTests
 	[Fact]
 	public void restartKeepsStarsAndBestScore ()
 	{
-		run ("wait 2", "accelerate down", "wait 0.5", "hit backWheel ground", "hit frontWheel ground", "hit bikeBody ground", "wait 0.2");
+		run ("wait 2", "accelerate down", "wait 0.7", "hit backWheel ground", "hit frontWheel ground", "hit bikeBody ground", "wait 0.2");
 		GameObject oldBody = find ("bikeBody");
 		run ("restart");
 		Assert.True (oldBody == null);
